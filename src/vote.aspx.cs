@@ -13,6 +13,7 @@ namespace sellerex
         public string WebUrl;
         public string WebName;
         public string SystemUrl;
+        protected System.Web.UI.WebControls.Repeater RptTitle;
 
         #region "Web 窗体设计器生成的代码"
         override protected void OnInit(EventArgs e)
@@ -103,6 +104,16 @@ namespace sellerex
             objReader2.Close();
             vCommand2.Dispose();
             MyConn.Close();
+
+            // The poll's titles, each with its questions through "myrelation", as view.aspx binds them.
+            System.Data.DataSet vDataSet=new System.Data.DataSet();
+            System.Data.OleDb.OleDbDataAdapter vDataAdapter=new System.Data.OleDb.OleDbDataAdapter("select * from xh_title where sid=" + vR_id,MyConn);
+            vDataAdapter.Fill(vDataSet,"xhTitle");
+            vDataAdapter.SelectCommand.CommandText="select * from xh_question where sid=" + vR_id;
+            vDataAdapter.Fill(vDataSet,"xhQt");
+            vDataSet.Relations.Add("myrelation",vDataSet.Tables["xhTitle"].Columns["id"],vDataSet.Tables["xhQt"].Columns["tid"]);
+            RptTitle.DataSource=vDataSet.Tables["xhTitle"];
+            DataBind();
         }
         #endregion
     }
