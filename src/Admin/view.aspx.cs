@@ -155,14 +155,13 @@ namespace sellerex.Admin
 
                 objReader2.Close();
                 vCommand2.Dispose();
-                MyConn.Close();
             }
             // When AllowView is set, only a session with "admin" may see results. Everyone else is
             // sent to the login page after any vote has already been recorded.
             if (AllowView && Session["admin"]==null)
             {
                 MyConn.Close();
-                Response.Write("<script>alert('管理员设置为不允许查看投票结果，如果你是管理员，请登陆后再查看！');location.href='login.asp'</script>");
+                Response.Write("<script>alert('管理员设置为不允许查看投票结果，如果你是管理员，请登陆后再查看！');location.href='login.aspx'</script>");
                 Response.End();
             }
 
