@@ -66,6 +66,18 @@ public class Site : IDisposable
         foreach (var (name, value) in fields) form.Add(new(name, value));
         return Post(client, path, form);
     }
+
+    // Logs in through login.aspx and returns the page it ends on.
+    public static string Login(HttpClient client, string user, string password) =>
+        PostBack(client, "Admin/login.aspx", Get(client, "Admin/login.aspx"), ("username", user), ("password", password), ("cmdLogin", "登录"));
+
+    // A client logged in with the seeded account.
+    public static HttpClient Admin()
+    {
+        var client = Client();
+        Assert.Contains("admin_subject.aspx", Login(client, "admin", "admin"));
+        return client;
+    }
 }
 
 [CollectionDefinition("site")]

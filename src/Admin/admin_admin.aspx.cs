@@ -37,7 +37,8 @@ namespace sellerex.Admin
                 Response.End();
             }
 
-            //输出已存的管理员账户
+            //输出已存的管理员账户（回发时不覆盖要验证和保存的输入）
+            if (IsPostBack) return;
             string strSql = "select username from xh_config";
             OleDbCommand MyCommand = new OleDbCommand(strSql, MyConn);
             MyCommand.Connection.Open();
