@@ -57,12 +57,12 @@ public class Site : IDisposable
     public static string Post(HttpClient client, string path, IEnumerable<KeyValuePair<string, string>> fields) =>
         client.PostAsync(path, new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result;
 
-    // Posts a WebForms page back as a browser does: its hidden state fields, then the given ones.
+    // Posts a WebForms page back as a browser does: its hidden state fields, with the given ones put in.
     public static string PostBack(HttpClient client, string path, string page, params (string, string)[] fields)
     {
         var form = new List<KeyValuePair<string, string>>();
         foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
-            form.Add(new(m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value)));
+            if (!Array.Exists(fields, f => f.Item1 == m.Groups[1].Value)) form.Add(new(m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value)));
         foreach (var (name, value) in fields) form.Add(new(name, value));
         return Post(client, path, form);
     }
