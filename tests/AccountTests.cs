@@ -20,7 +20,7 @@ public class AccountTests
     {
         var client = Site.Client();
         Assert.Contains("用户名或密码错误", Site.Login(client, "admin", "wrong"));
-        foreach (string page in new[] { "admin_index", "admin_admin", "admin_subject", "admin_subject_modify" })
+        foreach (string page in new[] { "admin_index", "admin_admin", "admin_subject", "admin_subject_modify", "admin_question", "admin_question_modify" })
             Assert.Equal("<script>parent.location='login.aspx'</script>", Site.Get(client, "Admin/" + page + ".aspx"));
     }
 

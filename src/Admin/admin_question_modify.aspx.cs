@@ -43,6 +43,8 @@ namespace sellerex.Admin
 
             //投票问题ID号
             id = Request.QueryString["id"];
+            //回发时选项已在视图状态中，选择主题后由 sid_ServerChange 重新读取标题
+            if (IsPostBack) return;
 
             //OleDbCommand对象，查询数据库
             if (id == "" || id == null)
@@ -75,6 +77,7 @@ namespace sellerex.Admin
                     tid.Items.Insert(i, MyData1["title"].ToString());
                     tid.Items[i].Text = MyData1["title"].ToString();
                     tid.Items[i].Value = MyData1["id"].ToString();
+                    i++;
                 }
                 MyData1.Close();
                 MyCommand1.Dispose();
@@ -179,11 +182,13 @@ namespace sellerex.Admin
             MyCommand1.Connection.Open();
             MyData1 = MyCommand1.ExecuteReader();
             int i = 0;
+            tid.Items.Clear();
             while (MyData1.Read())
             {
                 tid.Items.Insert(i, MyData1["title"].ToString());
                 tid.Items[i].Text = MyData1["title"].ToString();
                 tid.Items[i].Value = MyData1["id"].ToString();
+                i++;
             }
             MyData1.Close();
             MyCommand1.Dispose();
