@@ -29,16 +29,12 @@ namespace System.Data.OleDb
         public void Close() { Inner.Close(); }
     }
 
+    // Its name is not used: parameters are bound by position.
     public class OleDbParameter
     {
-        public string ParameterName;
         public object Value;
 
-        public OleDbParameter(string name, object value)
-        {
-            ParameterName = name;
-            Value = value;
-        }
+        public OleDbParameter(string name, object value) { Value = value; }
     }
 
     public class OleDbParameterCollection : List<OleDbParameter>
@@ -55,7 +51,7 @@ namespace System.Data.OleDb
         }
     }
 
-    public class OleDbCommand : IDisposable
+    public class OleDbCommand
     {
         public string CommandText;
         public OleDbConnection Connection;
