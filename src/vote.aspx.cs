@@ -107,9 +107,10 @@ namespace sellerex
 
             // The poll's titles, each with its questions through "myrelation", as view.aspx binds them.
             System.Data.DataSet vDataSet=new System.Data.DataSet();
-            System.Data.OleDb.OleDbDataAdapter vDataAdapter=new System.Data.OleDb.OleDbDataAdapter("select * from xh_title where sid=" + vR_id,MyConn);
+            System.Data.OleDb.OleDbDataAdapter vDataAdapter=new System.Data.OleDb.OleDbDataAdapter("select * from xh_title where sid=?",MyConn);
+            vDataAdapter.SelectCommand.Parameters.AddWithValue("?",vR_id);
             vDataAdapter.Fill(vDataSet,"xhTitle");
-            vDataAdapter.SelectCommand.CommandText="select * from xh_question where sid=" + vR_id;
+            vDataAdapter.SelectCommand.CommandText="select * from xh_question where sid=?";
             vDataAdapter.Fill(vDataSet,"xhQt");
             vDataSet.Relations.Add("myrelation",vDataSet.Tables["xhTitle"].Columns["id"],vDataSet.Tables["xhQt"].Columns["tid"]);
             RptTitle.DataSource=vDataSet.Tables["xhTitle"];
