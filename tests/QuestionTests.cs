@@ -44,6 +44,13 @@ public class QuestionTests
         Assert.Contains("标题（旧问题）&nbsp;投票问题", page);
         Assert.Equal("是,否", string.Join(",", Regex.Matches(page, "<td>(\\w+)</td>\\s*<td>\\d+</td>").Select(m => m.Groups[1].Value)));
         Assert.Equal("系统错误！", Site.Get(client, "Admin/admin_question.aspx?tid=999"));
+
+        // A key with & and ' shows as typed and stays whole in the title link.
+        site.Sql("insert into xh_question (sid,tid,question) values (2,3,'Q&A''s')");
+        Assert.Contains("所有投票问题->搜索结果（Q&amp;A&#39;s）", Site.Get(client, "Admin/admin_question.aspx?key=Q%26A%27s"));
+        page = Site.Get(client, "Admin/admin_question.aspx?tid=3&key=Q%26A%27s");
+        Assert.Contains("投票问题->搜索结果（Q&amp;A&#39;s）", page);
+        Assert.Contains("<a href='admin_question.aspx?tid=3&key=Q%26A%27s&page='>旧问题</a>", page);
     }
 
     [Fact]

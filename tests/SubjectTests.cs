@@ -38,6 +38,7 @@ public class SubjectTests
         var client = Site.Admin();
         string page = Site.Get(client, "Admin/admin_subject.aspx?key=" + System.Uri.EscapeDataString("分页"));
         Assert.Contains("搜索结果（分页）", page);
+        Assert.Contains("搜索结果（R&amp;D）", Site.Get(client, "Admin/admin_subject.aspx?key=R%26D"));
         var first = Regex.Matches(page, "<td>(分页\\d+)</td>").Select(m => m.Groups[1].Value).ToList();
         Assert.Equal(Enumerable.Range(1, 10).Select(i => "分页" + i), first);
 

@@ -16,7 +16,7 @@
 <td><%# reSubject(DataBinder.Eval(Container.DataItem, "sid").ToString()) %></td>
 <td><%# reTitle(DataBinder.Eval(Container.DataItem, "tid").ToString()) %></td>
 <td><a href="admin_question_modify.aspx?id=<%# DataBinder.Eval(Container.DataItem, "id") %>">编辑</a>
-<a href="admin_question.aspx?act=del&id=<%# DataBinder.Eval(Container.DataItem, "id") %>&key=<%= strK %>&page=<%= page %>" onclick="return confirm('确定删除？')">删除</a></td></tr>
+<a href="admin_question.aspx?act=del&id=<%# DataBinder.Eval(Container.DataItem, "id") %>&key=<%= Server.UrlEncode(strK) %>&page=<%= Server.UrlEncode(page) %>" onclick="return confirm('确定删除？')">删除</a></td></tr>
 </ItemTemplate></asp:Repeater>
 </table>
 <input id="cmdDel" type="submit" value="删除所选" runat="server" onclick="return confirm('确定删除所选的投票问题？')">

@@ -107,7 +107,7 @@ namespace sellerex.Admin
             if (MyData.Read())
             {
                 string re;
-                re = "<a href='admin_question.aspx?tid=" + t_id + "&key=" + strK + "&page=" + page + "'>" + MyData["title"].ToString() + "</a>";
+                re = "<a href='admin_question.aspx?tid=" + t_id + "&key=" + Server.UrlEncode(strK) + "&page=" + Server.UrlEncode(page) + "'>" + MyData["title"].ToString() + "</a>";
                 MyData.Close();
                 MyCommand.Dispose();
                 MyConn.Close();
@@ -165,7 +165,7 @@ namespace sellerex.Admin
                 MyCommand1.Dispose();
                 MyConn.Close();
 
-                Response.Redirect("admin_question.aspx?key=" + strK + "&page=" + page);
+                Response.Redirect("admin_question.aspx?key=" + Server.UrlEncode(strK) + "&page=" + Server.UrlEncode(page));
             }
 
 
@@ -188,7 +188,7 @@ namespace sellerex.Admin
                 {
                     SQLCount = "select count(*) from xh_question where question like '%" + sqlK + "%'";
                     Session["strSql"] = "select * from xh_question where question like '%" + sqlK + "%'";
-                    lblTitle.Text = "所有投票问题->搜索结果（" + strK + "）";
+                    lblTitle.Text = "所有投票问题->搜索结果（" + Server.HtmlEncode(strK) + "）";
                 }
             }
             else
@@ -211,7 +211,7 @@ namespace sellerex.Admin
                     {
                         SQLCount = "select count(*) from xh_question where tid=" + tid + " and question like '%" + sqlK + "%'";
                         Session["strSql"] = "select * from xh_question where tid=" + tid + " and question like '%" + sqlK + "%'";
-                        lblTitle.Text = "标题（" + MyData["title"].ToString() + "）&nbsp;投票问题->搜索结果（" + strK + "）";
+                        lblTitle.Text = "标题（" + MyData["title"].ToString() + "）&nbsp;投票问题->搜索结果（" + Server.HtmlEncode(strK) + "）";
                     }
                 }
                 else
@@ -263,14 +263,14 @@ namespace sellerex.Admin
             MyCommand1.Dispose();
             MyConn.Close();
 
-            Response.Redirect("admin_question.aspx?key=" + strK + "&page=" + page);
+            Response.Redirect("admin_question.aspx?key=" + Server.UrlEncode(strK) + "&page=" + Server.UrlEncode(page));
 
         }
 
         //当查询提交时
         private void cmdSearch_ServerClick(object sender, System.EventArgs e)
         {
-            Response.Redirect("admin_question.aspx?key=" + Request.Form["k"]);
+            Response.Redirect("admin_question.aspx?key=" + Server.UrlEncode(Request.Form["k"]));
         }
 
         //页数改变

@@ -16,8 +16,8 @@
 <td><%# reInfo(DataBinder.Eval(Container.DataItem, "qx").ToString()) %></td>
 <td><a href="admin_subject_modify.aspx?id=<%# DataBinder.Eval(Container.DataItem, "id") %>">编辑</a>
 <a href="view.aspx?sid=<%# DataBinder.Eval(Container.DataItem, "id") %>" target="_blank">问题及结果</a>
-<a href="admin_subject.aspx?act=delps&id=<%# DataBinder.Eval(Container.DataItem, "id") %>&key=<%= strK %>&page=<%= page %>" onclick="return confirm('确定清空投票数？')">清空投票</a>
-<a href="admin_subject.aspx?act=del&id=<%# DataBinder.Eval(Container.DataItem, "id") %>&key=<%= strK %>&page=<%= page %>" onclick="return confirm('确定删除？')">删除</a></td></tr>
+<a href="admin_subject.aspx?act=delps&id=<%# DataBinder.Eval(Container.DataItem, "id") %>&key=<%= Server.UrlEncode(strK) %>&page=<%= Server.UrlEncode(page) %>" onclick="return confirm('确定清空投票数？')">清空投票</a>
+<a href="admin_subject.aspx?act=del&id=<%# DataBinder.Eval(Container.DataItem, "id") %>&key=<%= Server.UrlEncode(strK) %>&page=<%= Server.UrlEncode(page) %>" onclick="return confirm('确定删除？')">删除</a></td></tr>
 </ItemTemplate></asp:Repeater>
 </table>
 <input id="cmdDel" type="submit" value="删除所选" runat="server" onclick="return confirm('确定删除所选的投票主题？')">

@@ -86,13 +86,13 @@ namespace sellerex.Admin
             MyCommand.Dispose();
             MyConn.Close();
 
-            Response.Redirect("admin_subject.aspx?key=" + strK + "&page=" +page);
+            Response.Redirect("admin_subject.aspx?key=" + Server.UrlEncode(strK) + "&page=" + Server.UrlEncode(page));
         }
 
         //查询提交时后的重新定向
         private void cmdSearch_ServerClick(object sender, System.EventArgs e)
         {
-            Response.Redirect("admin_subject.aspx?key=" + Request.Form["k"]);
+            Response.Redirect("admin_subject.aspx?key=" + Server.UrlEncode(Request.Form["k"]));
         }
 
         //绑定数据
@@ -166,7 +166,7 @@ namespace sellerex.Admin
                 MyCommand.Dispose();
                 MyConn.Close();
 
-                Response.Redirect("admin_subject.aspx?key=" + strK + "&page=" + page);
+                Response.Redirect("admin_subject.aspx?key=" + Server.UrlEncode(strK) + "&page=" + Server.UrlEncode(page));
             }
             else if (act == "delps")
             {
@@ -192,7 +192,7 @@ namespace sellerex.Admin
                 MyCommand.ExecuteNonQuery();
 
                 MyConn.Close();
-                Response.Redirect("admin_subject.aspx?key=" + strK + "&page=" + page);
+                Response.Redirect("admin_subject.aspx?key=" + Server.UrlEncode(strK) + "&page=" + Server.UrlEncode(page));
             }    
 
             //取分页总数
@@ -208,7 +208,7 @@ namespace sellerex.Admin
             {
                 SQLCount = "select count(*) from xh_subject where subject like '%" + sqlK + "%'";
                 Session["strSql"] = "select * from xh_subject where subject like '%" + sqlK + "%'";
-                lblTitle.Text = "所有投票主题->搜索结果（" + strK + "）";
+                lblTitle.Text = "所有投票主题->搜索结果（" + Server.HtmlEncode(strK) + "）";
             }
 
             //设置分页
