@@ -25,7 +25,7 @@ namespace sellerex
             base.OnInit(e);
         }
 		
-        /**//// <summary>
+        /// <summary>
         /// 设计器支持所需的方法 - 不要使用代码编辑器修改
         /// 此方法的内容。
         /// </summary>

@@ -216,7 +216,7 @@ namespace sellerex.Admin
             base.OnInit(e);
         }
 		
-        /**//// <summary>
+        /// <summary>
         /// 设计器支持所需的方法 - 不要使用代码编辑器修改
         /// 此方法的内容。
         /// </summary>
