@@ -171,8 +171,7 @@ namespace sellerex.Admin
 
         private void sid_ServerChange(object sender, System.EventArgs e)
         {
-            string psid = "";
-            psid = sid.Value;
+            string psid = sid.Value;
 
             OleDbDataReader MyData1;
 

@@ -125,7 +125,7 @@ namespace sellerex.Admin
                     {
                         // Each title's selections arrive in a form field named after the title id,
                         // as a comma-separated list of question ids.
-                        string vKeys=Request.Form["" + objReader2["id"].ToString() + ""].Trim();
+                        string vKeys=Request.Form[objReader2["id"].ToString()].Trim();
                         vQda=vKeys.Split(',');
                         for(int i=0;i<vQda.Length-1;i++)
                         {
@@ -141,7 +141,7 @@ namespace sellerex.Admin
                         // With spaces and commas stripped, a non-empty value means at least one
                         // option was chosen, so the title's vcount rises by one per ballot rather
                         // than per option.
-                        string vNoGet=Request.Form["" + objReader2["id"].ToString() + ""].Replace(" ","").Replace(",","");
+                        string vNoGet=Request.Form[objReader2["id"].ToString()].Replace(" ","").Replace(",","");
                         if(vNoGet!="" && vNoGet!=null)
                         {
                             vCommand3.Parameters.Clear();
